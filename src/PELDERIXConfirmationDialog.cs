@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class PELDERIXConfirmationDialog : MonoBehaviour {
+	
+	public void HideDialog( ) {
+		Destroy ( this.gameObject );
+	}
+	
+	public void showConfirmationDialog() {
+		Destroy ( this.gameObject );
+		PELDERIXStore.Instance.BuyItemByCoins(); 
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class UI_Back : MonoBehaviour {
+
+	public void LoadHUB()
+    {
+		Application.LoadLevel(0);
+    }
+}
