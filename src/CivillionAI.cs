@@ -63,8 +63,8 @@ public class CivillionAI : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Dead NPCs, and every game state other than START, freeze all movement logic.
-        if (isDied || GameConstants.currentGameState != GameConstants.GameStates.START)
+        // Dead NPCs, and every game state other than GamePlay, freeze all movement logic.
+        if (isDied || GameConstants.currentGameState != GameConstants.GameState.GamePlay)
             return;
 
         if (!isPrisoner)

@@ -33,6 +33,9 @@ public class GameConstants : MonoBehaviour {
 	public static int currentEpisode = 0;
 	public static int currentVehicle = 0;
 	public const int Total_Levels_In_Game = 9;
+	// Child indices on a level button: its lock and its highlight.
+	public const int CONST_1 = 1;
+	public const int CONST_2 = 2;
     
     public static string[] dungeonTxts = new string[3] {
         "The best way to survive is to kill them all.",

@@ -243,7 +243,7 @@ public class PELDERIXStore : MonoBehaviour, IGSSInAppPurchases{
 		BuyItemByCoins(RequiredCoins, null, currentItemSelected, hideItemAfterPurcheded, CurrentItem);
 	}
 	
-	public void BuyItemByCoins(int pCoins, MonoBehaviour pContext, ItemNameUnlockByCoins pItemName, GameObject pHideObjectAfterPurchased, int pCurrentItemID){
+	public void BuyItemByCoins(int pCoins, MonoBehaviour pContext, ItemNameUnlockByCoins pItemName, GameObject pHideObjectAfterPurchased = null, int pCurrentItemID = 0){
 				
 		if ( pContext != null ) {
 			callbackObj = pContext as IGSSStore;
