@@ -313,7 +313,7 @@ public static class Scenes
 		Door door = Get<Door>(At(Obj("Door", people, typeof(BoxCollider), typeof(Door)), 3, 0, -6));
 		door.isKeyExist = index == 4 && !challenge;
 		Transform exit = At(Obj("Exit", people), 3, 0, -2).transform;
-		Civilian("Civilian", people, -4, -5, hud, path).isMale = true;
+		Civilian("Civilian", people, 0, -5, hud, path).isMale = true;
 		Civilian("Priest", people, 4, -5, hud, path).isPriest = true;
 		CivillionAI prisoner = Civilian("Prisoner", people, 3, -8, hud, path);
 		prisoner.isPrisoner = true;
