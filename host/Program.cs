@@ -13,7 +13,8 @@ static class Program
 			line = line.Trim();
 			if (line.Length == 0 || line.StartsWith("#")) continue;
 			Console.WriteLine("> " + line);
-			Host.Run(line);
+			try { Host.Run(line); }
+			catch (Exception e) { Console.WriteLine("Error: " + e.Message); }
 		}
 	}
 }

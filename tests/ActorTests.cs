@@ -122,7 +122,7 @@ public class ActorTests : LevelPlay
 	}
 
 	[Fact]
-	public void ArrowLevelRingKeepsTheLevelWhileTheTargetCanBeReachedElseFailsIt()
+	public void RingKeepsTheLevelWhileTheTargetCanBeReachedElseFailsIt()
 	{
 		PlayLevel(1);
 		GameConstants.EnemyDiedByArrowCounter = 1;
@@ -133,34 +133,25 @@ public class ActorTests : LevelPlay
 		Assert.Equal(GameConstants.GameState.LevelFailed, State);
 		Assert.Null(GameObject.Find("Ring"));
 
-		PlayLevel(1);
-		GameConstants.EnemyDiedByArrowCounter = 2;
-		Run(Touch("Ninja", "Ring"));
-		Assert.Equal(GameConstants.GameState.LevelCompleted, State);
-	}
-
-	[Fact]
-	public void KillCountRingCompletesAtFiveKills()
-	{
 		PlayLevel(3);
 		GameConstants.EnemyDiedCounter = 4;
 		Run(Touch("Ninja", "Ring"));
 		Assert.Equal(GameConstants.GameState.LevelObjective, State);
-		GameConstants.EnemyDiedCounter = 5;
-		Run(Touch("Ninja", "Ring"));
-		Assert.Equal(GameConstants.GameState.LevelCompleted, State);
 	}
 
 	[Theory]
-	[InlineData(2, 0, 1)]
-	[InlineData(4, 0, 0)]
-	[InlineData(5, 4, 0)]
-	[InlineData(6, 10, 0)]
-	public void EachOtherLevelsRingCompletesAtItsTarget(int index, int arrowKills, int surrikenKills)
+	[InlineData(1, 2, 0, 0)]
+	[InlineData(2, 0, 1, 0)]
+	[InlineData(3, 0, 0, 5)]
+	[InlineData(4, 0, 0, 0)]
+	[InlineData(5, 4, 0, 0)]
+	[InlineData(6, 10, 0, 0)]
+	public void EachLevelsRingCompletesAtItsTarget(int index, int arrowKills, int surrikenKills, int kills)
 	{
 		PlayLevel(index);
 		GameConstants.EnemyDiedByArrowCounter = arrowKills;
 		GameConstants.EnemyDiedBySurrikenCounter = surrikenKills;
+		GameConstants.EnemyDiedCounter = kills;
 		Run(Touch("Ninja", "Ring"));
 		Assert.Equal(GameConstants.GameState.LevelCompleted, State);
 	}
