@@ -79,22 +79,20 @@ namespace UnityEngine
 
 	public struct ContactPoint
 	{
-		public Collider thisCollider, otherCollider;
+		public Collider thisCollider;
 	}
 
 	/// <summary>What one side of a contact is told: the other body, and the colliders that touched.</summary>
 	public class Collision
 	{
-		public Collider collider;
 		public Transform transform;
 		public ContactPoint[] contacts;
 		public GameObject gameObject { get { return transform.gameObject; } }
 		public Collision(Collider self, Collider other)
 		{
-			collider = other;
 			Rigidbody rb = other.attachedRigidbody;
 			transform = rb != null ? rb.transform : other.transform;
-			contacts = new[] { new ContactPoint { thisCollider = self, otherCollider = other } };
+			contacts = new[] { new ContactPoint { thisCollider = self } };
 		}
 	}
 

@@ -29,7 +29,6 @@ namespace UnityEngine
 	{
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
-		public override string ToString() { return string.Format("({0:0.##}, {1:0.##})", x, y); }
 	}
 
 	/// <summary>A rotation; Euler angles apply z, then x, then y, as the engine does.</summary>

@@ -46,8 +46,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public Transform transform { get; private set; }
 
-		public GameObject() : this("New Game Object") { }
-
 		/// <summary>A RectTransform among the types becomes the transform, as for UI objects.</summary>
 		public GameObject(string name, params Type[] types)
 		{
