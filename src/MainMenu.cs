@@ -32,11 +32,13 @@ public class MainMenu : MonoBehaviour, IGSSStore {
 		public Light mainLight;
 		private Vector3 ninjaInitialPosition;
 		private bool isPriestRoleStarting;
+		private int swordToBuy;
 		// Use this for initialization
 		void Start () {
 				transform.GetChild (1).gameObject.SetActive (true);
 				GameConstants.currentLevel = 0;
 				mSoundManager = GameObject.FindGameObjectWithTag ("SoundManager").GetComponent<SoundManager> ();
+				mSoundManager.PlayMusic (0);
 				// Local ten-slot array. Only slot 0 is ever set here.
 				levelsStatus = new bool[10];
 				levelsStatus [0] = true;
@@ -61,6 +63,12 @@ public class MainMenu : MonoBehaviour, IGSSStore {
 				// can snap it back.
 				ninjaInitialPosition = new Vector3 (ninjaLive.transform.GetChild (0).position.x, ninjaLive.transform.GetChild (0).position.y, ninjaLive.transform.GetChild (0).position.z);
 				ConsoliPELDERIXUtills.logScreen ("Main Menu");
+				// Coming back by the HUD's Level Selection (or Next Level) opens the level view.
+				if (GameConstants.isLevelSelection) {
+						GameConstants.isLevelSelection = false;
+						Play ();
+						LevelSelected ();
+				}
 		}
 
 		/// <summary>
@@ -280,10 +288,10 @@ public class MainMenu : MonoBehaviour, IGSSStore {
 								setGameAndMenuStates (true);
 								transform.GetChild (6).gameObject.SetActive (false);
 						} else if (itemName == PELDERIXStore.ItemNameUnlockByCoins.Sword) {
-								// The sword index comes from currentSword, which BuySwordFromStore
+								// The sword index comes from swordToBuy, which BuySwordFromStore
 								// set before opening the dialog.
-								PlayerPrefs.SetInt ("NinjaSword" + GameConstants.currentSword, 1);
-								SelectCurrentSword (GameConstants.currentSword);
+								PlayerPrefs.SetInt ("NinjaSword" + swordToBuy, 1);
+								SelectCurrentSword (swordToBuy);
 								transform.GetChild (7).gameObject.SetActive (false);
 						} 
 						UpdateCoinsUI (coinsInHand);
@@ -310,6 +318,7 @@ public class MainMenu : MonoBehaviour, IGSSStore {
 		private void checkLevelStatus ()
 		{
 				GameConstants.unlockedLevel = PlayerPrefs.GetInt ("unlockedLevel_ep", GameConstants.unlockedLevel);
+				GameConstants.currentLevel = GameConstants.unlockedLevel;
 				for (int i=0; i<=GameConstants.unlockedLevel; i++) {
 						Levels.transform.GetChild (i).GetChild (GameConstants.CONST_2).gameObject.SetActive (false);
 						Levels.transform.GetChild (i).GetChild (GameConstants.CONST_1).gameObject.SetActive (false);
@@ -590,7 +599,7 @@ public class MainMenu : MonoBehaviour, IGSSStore {
 
 		public void BuySwordFromStore (int pCurrentSword)
 		{
-				GameConstants.currentSword = pCurrentSword;
+				swordToBuy = pCurrentSword;
 				// 18 is the code BuyExtraWeaponFromStore maps to a sword. 15, 16 and 17 map to
 				// claw, hood and bandage, and any other value does nothing.
 				BuyExtraWeaponFromStore (18);
@@ -600,7 +609,7 @@ public class MainMenu : MonoBehaviour, IGSSStore {
 		{
 				mSoundManager.PlaySound (0);
 				if (pCurrentWeapon == 18) {
-						showConfirmationDialog (PELDERIXStore.ItemNameUnlockByCoins.Sword, GameConstants.currentSword);
+						showConfirmationDialog (PELDERIXStore.ItemNameUnlockByCoins.Sword, swordToBuy);
 				} else if (pCurrentWeapon == 16) {
 						showConfirmationDialog (PELDERIXStore.ItemNameUnlockByCoins.UpMask,-1);
 				} else if (pCurrentWeapon == 17) {

@@ -60,7 +60,8 @@ public class SoundManager : MonoBehaviour
 
 	void Start ()
 	{
-		// Kept across scene loads, so this Start and its menu music run only on the first load.
+		// Kept across scene loads, so this Start runs only on the first load; MainMenu.Start plays
+		// the menu music again each time the menu opens.
 		DontDestroyOnLoad(gameObject);
 
 		PlayMusic(0);

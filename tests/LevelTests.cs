@@ -80,6 +80,7 @@ public class LevelTests : LevelPlay
 
 		Run("tap " + L("Ninja") + " GotHit 100", "wait 1", "key Escape", "wait 0.2");
 		Assert.Equal("MainMenu", Engine.sceneName);
+		Assert.True(Active("MainMenu/MainScreen"));
 	}
 
 	[Fact]
@@ -101,6 +102,7 @@ public class LevelTests : LevelPlay
 		Assert.NotNull(GameObject.Find("Level1(Clone)"));
 		Run("tap HUD LevelSelection", "wait 0.2");
 		Assert.Equal("MainMenu", Engine.sceneName);
+		Assert.True(Active("MainMenu/SelectionScreen/LevelView") && !Active("MainMenu/MainScreen"));
 	}
 
 	[Fact]

@@ -52,7 +52,7 @@ public class MenuTests : Play
 	[Fact]
 	public void LevelScreenMovesTheHighlightOffersTheNextLevelAndLoadsAnUnlockedOne()
 	{
-		Start(null, Intro, "unlockedLevel_ep=2");
+		Start(null, Intro, "unlockedLevel_ep=2", "coinsInHand=5000");
 		Run("tap MainMenu Play", "tap MainMenu LevelSelected");
 		const string levels = "MainMenu/SelectionScreen/LevelView/Levels/";
 		Assert.True(Active("MainMenu/SelectionScreen/LevelView"));
@@ -70,7 +70,9 @@ public class MenuTests : Play
 		Run("tap MainMenu LevelSelected");
 		Assert.Equal("MainMenu", Engine.sceneName);
 
-		Run("tap PELDERIXConfirmationDialog(Clone) HideDialog", "tap MainMenu setLevelAsCurrent 1", "tap MainMenu LevelSelected");
+		Run("tap PELDERIXConfirmationDialog(Clone) HideDialog", "tap MainMenu setLevelAsCurrent 1", "tap MainMenu UnlockAllNinjasOrLevels",
+			"tap PELDERIXConfirmationDialog(Clone) showConfirmationDialog", "tap MainMenu LevelSelected");
+		Assert.Equal(9, GameConstants.currentLevel);
 		Assert.Equal("Mec_CharSys_01", GameConstants.currentScene);
 		Assert.Equal("Loading", Engine.sceneName);
 	}
@@ -119,7 +121,7 @@ public class MenuTests : Play
 		Start(null, Intro, "coinsInHand=5000");
 		Run("tap MainMenu Play", "tap MainMenu ShowWeaponStore", "tap MainMenu OpenClawAndMaskBuyDialog MainMenu/WeaponStore");
 		Assert.True(Active("MainMenu/ClawMaskDialog") && !Active("MainMenu/WeaponStore"));
-		Run("tap MainMenu BuyExtraWeaponFromStore 15");
+		Run("tap MainMenu BuySwordFromStore 3", "tap PELDERIXConfirmationDialog(Clone) HideDialog", "tap MainMenu BuyExtraWeaponFromStore 15");
 		Assert.Equal("Do you want to unlock this Claw by 1000 coins?", DialogText());
 		Run("tap PELDERIXConfirmationDialog(Clone) showConfirmationDialog", "tap MainMenu BuyExtraWeaponFromStore 17",
 			"tap PELDERIXConfirmationDialog(Clone) showConfirmationDialog");
@@ -228,5 +230,8 @@ public class MenuTests : Play
 		Assert.True(source.isPlaying && source.pitch == 0.75f && source.clip.name == "footStepsSound");
 		sm.PlaySoundWithAudioSource(source, 100);
 		Assert.False(source.isPlaying);
+
+		Run("tap MainMenu Play", "tap MainMenu LevelSelected", "tap MainMenu LevelSelected", "wait 0.2", "tap HUD Home", "wait 0.2");
+		Assert.Equal("menuMusic", sm.MusicAudioSource.clip.name);
 	}
 }
