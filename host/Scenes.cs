@@ -294,7 +294,8 @@ public static class Scenes
 			GameObject guard = Tag(At(Obj("Guard" + i, level, typeof(EnemyAI), typeof(NavMeshAgent), typeof(Animation), typeof(Rigidbody), typeof(BoxCollider)), 10 + 4 * i, 0, 40), "Enemy");
 			EnemyAI ai = enemies[i] = Get<EnemyAI>(guard);
 			ai.hasWeapon = i % 2 == 0;
-			ai.patrolWayPoints = i == 0 ? patrol : new Transform[0];
+			// A standing guard's one waypoint is its post: sent patrolling, it walks back there.
+			ai.patrolWayPoints = i == 0 ? patrol : new[] { At(Obj("Post" + i, waypoints), 10 + 4 * i, 0, 40).transform };
 			ai.isTalking = i == 1;
 			ai.isSitting = i == 2;
 			ai.isLevelFailWhenCaught = i == 1 && (index == 1 || index == 2) && !challenge;

@@ -109,11 +109,12 @@ public class HUD : MonoBehaviour ,IGSSStore
 	
 	/// <summary>
 	/// Runs for every rewarded video shown while this HUD is enabled, and is also reached through
-	/// ShowVideoReward. The branch order matters: a failed level takes priority, so a revive is
-	/// granted instead of ammo.
+	/// ShowVideoReward; it grants once, and only when this HUD asked for the video. The branch
+	/// order matters: a failed level takes priority, so a revive is granted instead of ammo.
 	/// </summary>
 	public void showRewardedVideo ()
 	{
+		if(!isWatchVideoForReward) return;
 		ConsoliPELDERIXUtills.logScreen("Watched Rewarded Video:InGamePlay");
 		
 		isWatchVideoForReward = false;

@@ -1,6 +1,7 @@
 // Stand-in for the ad service (not its code): nothing is shown here; each call prints what would
-// show, nothing once ads are removed. The rewarded video is watched at once.
+// show, nothing once ads are removed. The rewarded video is watched in full and ends on the next frame.
 using System;
+using System.Collections;
 using UnityEngine;
 
 public class ConsoliAds : MonoBehaviour
@@ -20,6 +21,12 @@ public class ConsoliAds : MonoBehaviour
 
 	internal static void WatchRewardedVideo()
 	{
+		Instance.StartCoroutine(PlayRewardedVideo());
+	}
+
+	static IEnumerator PlayRewardedVideo()
+	{
+		yield return null;
 		Debug.Log("Ad: rewarded video watched");
 		if (onRewardedVideoAdShownEvent != null) onRewardedVideoAdShownEvent();
 		if (onRewardedVideoAdCompletedEvent != null) onRewardedVideoAdCompletedEvent();

@@ -25,6 +25,8 @@ public class ActorTests : LevelPlay
 		Assert.InRange(Vector3.Distance(Get(L("Guard1")).transform.position, Get(L("Ninja")).transform.position), 1.9f, 2.1f);
 		Run(Touch("Guard1/Weapon", "Ninja"));
 		Assert.Equal(90, Hero.currentHealth);
+		Run("place " + L("Ninja") + " 18 0 37.5", "wait 0.1", "place " + L("Ninja") + " 0 0 0", "wait 0.5");
+		Assert.True(Guard(2).isPatrolling && !Guard(2).isStartTracking);
 	}
 
 	[Fact]

@@ -127,11 +127,11 @@ public class LevelTests : LevelPlay
 		PlayLevel(0);
 		Run("tap " + L("Ninja") + " GotHit 60");
 		Assert.Equal(40, Hero.currentHealth);
-		Run("tap " + L("Ninja") + " GotHit 60", "wait 2.1");
+		Run("tap " + L("Ninja") + " GotHit 60", "wait 4");
 		Assert.True(Hero.isDied);
 		Assert.True(Panel(HUD.GP_Menus.LevelFaided));
 		Assert.Equal("levelFailMusic", Get<SoundManager>("SoundManager").MusicAudioSource.clip.name);
-		Run("tap HUD WatchVideoOnLevelFailed");
+		Run("tap HUD WatchVideoOnLevelFailed", "wait 3");
 		Assert.Equal(50, Hero.currentHealth);
 		Assert.False(Hero.isDied || Panel(HUD.GP_Menus.LevelFaided));
 		Assert.Equal(GameConstants.GameState.GamePlay, State);
@@ -178,8 +178,10 @@ public class LevelTests : LevelPlay
 		Run("tap HUD BuySurrikens 50");
 		Assert.NotNull(GameObject.Find("PELDERIXBuyCoinsDialog(Clone)"));
 		Assert.Equal(0, Hero.maxSurrikenContains);
+		Run("tap PELDERIXBuyCoinsDialog(Clone) showStore", "tap PELDERIXStore(Clone) WatchVideoToGetSurrikenArrow", "wait 0.1");
+		Assert.Equal(10, Hero.maxArrowContains);
 
-		Run("tap HUD ShowBuySurrikenArrowConfirmationDialog true", "tap HUD WatchVideoToGetSurrikenArrow");
+		Run("tap HUD ShowBuySurrikenArrowConfirmationDialog true", "tap HUD WatchVideoToGetSurrikenArrow", "wait 0.1");
 		Assert.InRange(Hero.maxSurrikenContains, 4, 6);
 		Assert.False(Panel(HUD.GP_Menus.BuyArrowSurriken));
 		Assert.Equal(GameConstants.GameState.GamePlay, State);

@@ -167,7 +167,7 @@ public class MenuTests : Play
 	public void RewardedVideoAddsCoinsAndTheMenuShowsThem()
 	{
 		Start();
-		Run("tap MainMenu OpenStore", "tap PELDERIXStore(Clone) WatchVideoToGetSurrikenArrow");
+		Run("tap MainMenu OpenStore", "tap PELDERIXStore(Clone) WatchVideoToGetSurrikenArrow", "wait 0.02");
 		Assert.Contains(PlayerPrefs.GetInt("coinsInHand"), new[] { 1199, 1249, 1299 });
 		Assert.Equal(PlayerPrefs.GetInt("coinsInHand").ToString(), Coins());
 	}
