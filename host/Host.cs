@@ -29,7 +29,7 @@ public static class Host
 		int frames = 1;
 		switch (w[0])
 		{
-			case "tap": Tap(Get(w[1]), w[2], w.Length > 3 ? w[3] : null); break;
+			case "tap": Tap(Get(w[1]), w[2], w.Skip(3).ToArray()); break;
 			case "key": Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
 			case "axis": Input.SetAxis(string.Join(" ", w, 1, w.Length - 2), Num(w[w.Length - 1])); break;
 			case "touch": Engine.Touch(Get(w[1]), Get(w[2])); break;
@@ -59,17 +59,17 @@ public static class Host
 		return t.gameObject;
 	}
 
-	/// <summary>What a UI button does: calls the method on the object's components.</summary>
-	static void Tap(GameObject target, string method, string arg)
+	/// <summary>What a UI button does: calls the method that takes as many parameters as are typed on the object's components.</summary>
+	static void Tap(GameObject target, string method, string[] args)
 	{
 		bool found = false;
 		foreach (MonoBehaviour mb in target.GetComponents<MonoBehaviour>())
 		{
-			MethodInfo m = mb.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
+			MethodInfo m = mb.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
 			if (m == null) continue;
 			found = true;
-			object[] args = arg == null ? new object[0] : new[] { Arg(m.GetParameters()[0].ParameterType, arg) };
-			Engine.Call(mb, method, args);
+			ParameterInfo[] parameters = m.GetParameters();
+			Engine.Call(mb, method, args.Select((arg, i) => Arg(parameters[i].ParameterType, arg)).ToArray());
 		}
 		if (!found) throw new ArgumentException("no method " + method + " on " + target.name);
 	}

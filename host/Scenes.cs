@@ -323,8 +323,31 @@ public static class Scenes
 
 		GameObject cut = challenge || index == 9 ? Obj("CutScene", level, typeof(EnemyWaveController)) : Obj("CutScene", level);
 		if (cut.GetComponent<EnemyWaveController>() != null) Get<EnemyWaveController>(cut).enemies = enemies;
-		Get<Animator>(Tag(Obj("CutSceneCamera", cut, typeof(Animator), typeof(CutSceneText)), "CutSceneCamera")).enabled = false;
+		Animator camera = Get<Animator>(Tag(Obj("CutSceneCamera", cut, typeof(Animator), typeof(CutSceneText)), "CutSceneCamera"));
+		camera.enabled = false;
+		camera.clip = CutSceneClip(index, challenge);
 		return level;
+	}
+
+	/// <summary>
+	/// The cut-scene camera's clip in place of the missing animation: showText for each of the level's
+	/// non-empty captions (the dungeon caption in challenge mode), each once the one before has typed
+	/// (1 s, then 0.1 s a letter) and cleared (2.5 s later), then BackToPlay.
+	/// </summary>
+	static AnimationClip CutSceneClip(int index, bool challenge)
+	{
+		List<AnimationEvent> events = new List<AnimationEvent>();
+		float time = 0;
+		int rows = challenge ? GameConstants.cutSceneDungeonTexts.Length : GameConstants.cutSceneTexts.GetLength(1);
+		for (int i = 0; i < rows; i++)
+		{
+			string caption = challenge ? GameConstants.cutSceneDungeonTexts[i] : GameConstants.cutSceneTexts[index, i];
+			if (caption == "") continue;
+			events.Add(new AnimationEvent { time = time, functionName = "showText", intParameter = i });
+			time += 4 + caption.Length * 0.1f;
+		}
+		events.Add(new AnimationEvent { time = time, functionName = "BackToPlay" });
+		return new AnimationClip { events = events.ToArray() };
 	}
 
 	static GameObject Ring(string name, GameObject level, float z)

@@ -29,6 +29,7 @@ public class HeroCtrl : MonoBehaviour {
 
 	private int totalHealth;
 	private SoundManager mSoundManager;
+	private HUD mHUD;
 
 	void Awake () {
 		totalHealth = currentHealth;
@@ -36,6 +37,16 @@ public class HeroCtrl : MonoBehaviour {
 
 	void Start () {
 		mSoundManager = GameObject.FindGameObjectWithTag ("SoundManager").GetComponent<SoundManager> ();
+		mHUD = GameObject.FindGameObjectWithTag ("HUD").GetComponent<HUD> ();
+	}
+
+	/// <summary>
+	/// The HUD's weapon button: steps Nothing, Sword, Bow and back to Nothing, and the HUD shows that
+	/// weapon's controls.
+	/// </summary>
+	public void switchWeapon () {
+		weaponState = (WeaponState)(((int)weaponState + 1) % 3);
+		mHUD.weaponSelected ();
 	}
 
 	public int getTotalHealth () {

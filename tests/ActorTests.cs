@@ -196,7 +196,7 @@ public class ActorTests : LevelPlay
 	{
 		PlayLevel(3);
 		GameConstants.boostFactore = 25;
-		Run("spawn Surriken", "touch " + L("Guard1") + " Surriken(Clone)");
+		Run("tap HUD SkikCutScene", "spawn Surriken", "touch " + L("Guard1") + " Surriken(Clone)");
 		Assert.Equal(38, Guard(1).currentHealth);
 		Assert.Equal(1, GameConstants.EnemyDiedBySurrikenCounter);
 		Run("spawn Arrow", "touch " + L("Guard2") + " Arrow(Clone)");

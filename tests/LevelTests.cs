@@ -188,20 +188,22 @@ public class LevelTests : LevelPlay
 	}
 
 	[Fact]
-	public void WeaponSelectedShowsTheButtonsAndSpritesOfTheHerosWeapon()
+	public void SwitchWeaponStepsTheHerosWeaponAndTheHudShowsItsButtonsAndSprites()
 	{
 		PlayLevel(1);
-		Hero.weaponState = HeroCtrl.WeaponState.Bow;
-		Run("tap HUD weaponSelected");
+		Run("tap " + L("Ninja") + " switchWeapon");
+		Assert.Equal(HeroCtrl.WeaponState.Sword, Hero.weaponState);
+		Assert.True(Active("HUD/Controls/Kick") && !Active("HUD/Controls/ArrowCounter"));
+		Assert.Equal("move0", Get<Image>("HUD/Controls/Punch").sprite.name);
+		Assert.Equal("weapon1", Get<Image>("HUD/Controls/SelectWeapon").sprite.name);
+		Run("tap " + L("Ninja") + " switchWeapon");
 		Assert.False(Active("HUD/Controls/Kick") || Active("HUD/Controls/Throw"));
 		Assert.True(Active("HUD/Controls/Punch") && Active("HUD/Controls/ArrowCounter"));
 		Assert.Equal("move2", Get<Image>("HUD/Controls/Punch").sprite.name);
 		Assert.Equal("weapon2", Get<Image>("HUD/Controls/SelectWeapon").sprite.name);
-		Hero.weaponState = HeroCtrl.WeaponState.Sword;
-		Run("tap HUD weaponSelected");
-		Assert.True(Active("HUD/Controls/Kick") && !Active("HUD/Controls/ArrowCounter"));
-		Assert.Equal("move0", Get<Image>("HUD/Controls/Punch").sprite.name);
-		Assert.Equal("weapon1", Get<Image>("HUD/Controls/SelectWeapon").sprite.name);
+		Run("tap " + L("Ninja") + " switchWeapon");
+		Assert.Equal("weapon0", Get<Image>("HUD/Controls/SelectWeapon").sprite.name);
+		Assert.Equal("move4", Get<Image>("HUD/Controls/Punch").sprite.name);
 		Run("tap HUD HideControls", "tap HUD showWeaponSwitchButton");
 		Assert.False(Active("HUD/Controls/SelectWeapon") || Active("HUD/Controls/Kick") || Active("HUD/Controls/Punch"));
 		Assert.True(Active("HUD/Controls/WeaponSwitch"));
@@ -213,7 +215,7 @@ public class LevelTests : LevelPlay
 	public void HealPackMapButtonAndWarningDoWhatTheHudShows()
 	{
 		PlayLevel(0);
-		Run("tap HUD showHealPackButton", "tap " + L("Ninja") + " GotHit 40", "wait 3.1");
+		Run("tap HUD SkikCutScene", "tap HUD showHealPackButton", "tap " + L("Ninja") + " GotHit 40", "wait 3.1");
 		Assert.False(Get<Animator>("HUD/Controls/HealthPack").enabled);
 		Assert.Equal(60f, Get<Slider>("HUD/Controls/PlayerProfile/Health").value);
 		Run("tap HUD UseHealthPack");
@@ -248,23 +250,28 @@ public class LevelTests : LevelPlay
 	}
 
 	[Fact]
-	public void CutSceneTypesTheCaptionAndSkippingReturnsToPlay()
+	public void CutScenePlaysTheLevelsCaptionsThenReturnsToPlayAndSkippingEndsItEarly()
 	{
 		PlayLevel(0);
-		Assert.True(Get<Animator>(L("CutScene/CutSceneCamera")).enabled);
 		Assert.False(Active("HUD/Controls"));
-		Run("tap " + L("CutScene/CutSceneCamera") + " showText 1", "wait 7");
-		Assert.True(Active("HUD/Warning/Caption"));
+		Run("wait 8");
+		Assert.True(Active("HUD/Warning/Caption") && Active("HUD/Warning/Skip"));
+		Assert.Equal(GameConstants.cutSceneTexts[0, 0], Get<Text>("HUD/Warning/Caption/Text").text);
+		Run("wait 10");
 		Assert.Equal(GameConstants.cutSceneTexts[0, 1], Get<Text>("HUD/Warning/Caption/Text").text);
-		Run("tap HUD SkikCutScene");
+		Run("wait 20");
 		Assert.True(Active("HUD/Controls"));
 		Assert.False(Active(L("CutScene/CutSceneCamera")) || Active("HUD/Warning"));
 		Assert.False(Get<EnemyAI>(L("Guard0")).isAlwaysTracking);
 
+		PlayLevel(9);
+		Run("wait 11");
+		Assert.True(Get<EnemyAI>(L("Guard0")).isAlwaysTracking && Active("HUD/Controls"));
+
 		PlayLevel(0, true);
-		Run("tap " + L("CutScene/CutSceneCamera") + " showText 0", "wait 6.2");
+		Run("wait 6.2");
 		Assert.Equal(GameConstants.cutSceneDungeonTexts[0], Get<Text>("HUD/Warning/Caption/Text").text);
 		Run("tap HUD SkikCutScene");
-		Assert.True(Get<EnemyAI>(L("Guard0")).isAlwaysTracking);
+		Assert.True(Get<EnemyAI>(L("Guard0")).isAlwaysTracking && Active("HUD/Controls"));
 	}
 }

@@ -222,14 +222,13 @@ public class MenuTests : Play
 		Assert.Equal("itemPicSound", sm.SoundAudioSource.clip.name);
 		Assert.True(sm.MusicAudioSource.clip.name == "levelSuccessMusic" && !sm.MusicAudioSource.loop);
 
-		sm.PlayExtraSound(2, 0);
 		AudioSource source = Get("MainMenu").AddComponent<AudioSource>();
-		sm.PlaySoundWithAudioSource(source, 0);
-		Run("wait 0.1");
+		Run("tap SoundManager PlayExtraSound 2 1", "tap SoundManager PlaySoundWithAudioSource MainMenu 0", "wait 0.1");
 		Assert.True(sm.ExtraAudioSource.loop && sm.ExtraAudioSource.pitch == 1f && sm.ExtraAudioSource.clip.name == "footStepsSound");
 		Assert.True(source.isPlaying && source.pitch == 0.75f && source.clip.name == "footStepsSound");
-		sm.PlaySoundWithAudioSource(source, 100);
+		Run("tap SoundManager PlaySoundWithAudioSource MainMenu 100", "tap SoundManager PlayExtraSound 0 0");
 		Assert.False(source.isPlaying);
+		Assert.True(sm.ExtraAudioSource.mute);
 
 		Run("tap MainMenu Play", "tap MainMenu LevelSelected", "tap MainMenu LevelSelected", "wait 0.2", "tap HUD Home", "wait 0.2");
 		Assert.Equal("menuMusic", sm.MusicAudioSource.clip.name);

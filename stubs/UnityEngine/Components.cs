@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (not Unity's code): components and assets that hold state for the
-// game's scripts (renderers, sound, animation, UI), the plain physics bodies and colliders, and a
-// navigation agent that walks straight to its destination.
+// game's scripts (renderers, sound, animation, UI), an Animator that sends its clip's events, the
+// plain physics bodies and colliders, and a navigation agent that walks straight to its destination.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -32,13 +32,38 @@ namespace UnityEngine
 		public void Stop() { isPlaying = false; }
 	}
 
+	/// <summary>A clip: a blank placeholder that holds only its events.</summary>
+	public class AnimationClip : Object { public AnimationEvent[] events; }
+
+	/// <summary>At its time in the clip, calls the method on the animated object's scripts, with the int if the method takes one.</summary>
+	public class AnimationEvent
+	{
+		public float time;
+		public string functionName;
+		public int intParameter;
+	}
+
 	public class Animator : Behaviour
 	{
 		public string lastTrigger;
+		public AnimationClip clip;
+		float clipTime;
 		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		public void SetTrigger(string name) { lastTrigger = name; }
 		public void SetBool(string name, bool value) { bools[name] = value; }
 		public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
+
+		/// <summary>Each frame: the clip plays from its start once enabled, and sends each event as its time is reached.</summary>
+		internal void Advance(float deltaTime)
+		{
+			if (!enabled || clip == null) { clipTime = 0; return; }
+			float from = clipTime;
+			clipTime += deltaTime;
+			foreach (AnimationEvent e in clip.events)
+				if (e.time >= from && e.time < clipTime)
+					foreach (MonoBehaviour mb in gameObject.GetComponents<MonoBehaviour>())
+						if (!Engine.Call(mb, e.functionName, e.intParameter)) Engine.Call(mb, e.functionName);
+		}
 	}
 
 	/// <summary>The clip last cross-faded to is the one playing.</summary>

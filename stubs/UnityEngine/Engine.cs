@@ -195,6 +195,8 @@ namespace UnityEngine
 			{
 				NavMeshAgent nav = go.GetComponent<NavMeshAgent>();
 				if (nav != null) nav.Move(Time.deltaTime);
+				Animator animator = go.GetComponent<Animator>();
+				if (animator != null) animator.Advance(Time.deltaTime);
 			}
 			foreach (Coroutine c in coroutines.ToArray())
 				if (coroutines.Contains(c) && frame >= c.resumeFrame && Time.time >= c.resumeTime - 1e-5f) Step(c);
