@@ -79,7 +79,7 @@ public class CivillionAI : MonoBehaviour
                 if (!isTrackOnExitPoint)
                 {
                     isTrackOnExitPoint = true;
-                    nav.destination = mExitPoint.localPosition;
+                    nav.destination = mExitPoint.position;
                     WalkOrRun(true);
                 }
                 else
@@ -134,7 +134,7 @@ public class CivillionAI : MonoBehaviour
 
     void SetNextTarget()
     {
-        nav.destination = patrolWayPoints.GetChild(wayPointIndex).localPosition;
+        nav.destination = patrolWayPoints.GetChild(wayPointIndex).position;
         WalkOrRun(false);
     }
     
@@ -156,7 +156,7 @@ public class CivillionAI : MonoBehaviour
 
         if (wayIndex >= patrolWayPoints.childCount)
         {
-            wayIndex = Random.Range(0, patrolWayPoints.childCount - 1);
+            wayIndex = Random.Range(0, patrolWayPoints.childCount);
         }
 
         return wayIndex;
@@ -164,8 +164,8 @@ public class CivillionAI : MonoBehaviour
 
     /// <summary>
     /// A priest with no shield showing prays, hands the hero a shield after 2 s and is destroyed 2
-    /// s later. Otherwise the NPC waits 2 s, then runs to the next waypoint and can be scared
-    /// again.
+    /// s later. Otherwise the NPC waits 2 s, then, if still alive, runs to the next waypoint and
+    /// can be scared again.
     /// </summary>
     IEnumerator showTerrifing(GameObject mPlayer)
     {
@@ -177,7 +177,7 @@ public class CivillionAI : MonoBehaviour
             if (!GameConstants.isShieldVisible)
             {
                 ani.CrossFade("dua");
-                Instantiate(shieldParticleEffect, new Vector3(transform.localPosition.x, transform.localPosition.y + 0.656f, transform.localPosition.z), Quaternion.identity);
+                Instantiate(shieldParticleEffect, new Vector3(transform.position.x, transform.position.y + 0.656f, transform.position.z), Quaternion.identity);
                 for (int c = 0; c < 3; c++)
                     transform.LookAt(mPlayer.transform);
 
@@ -192,6 +192,7 @@ public class CivillionAI : MonoBehaviour
             else
             {
                 yield return new WaitForSeconds(2);
+                if (isDied) yield break;
 
                 // Pre-increment, then wrap; with 3 waypoints, 2 becomes 0.
                 wayPointIndex = ++wayPointIndex % patrolWayPoints.childCount;
@@ -213,6 +214,7 @@ public class CivillionAI : MonoBehaviour
 
 
             yield return new WaitForSeconds(2);
+            if (isDied) yield break;
             
             wayPointIndex = ++wayPointIndex % patrolWayPoints.childCount;
             InitAgent();
@@ -293,11 +295,12 @@ public class CivillionAI : MonoBehaviour
 
     /// <summary>
     /// Every 20 s this moves the NPC on to the next waypoint, then reschedules itself for as long
-    /// as the object lives.
+    /// as the NPC lives.
     /// </summary>
     IEnumerator ResetCivillionPosition()
     {
         yield return new WaitForSeconds(20);
+        if (isDied) yield break;
 
         wayPointIndex = ++wayPointIndex % patrolWayPoints.childCount;
         InitAgent();

@@ -271,6 +271,15 @@ public class EnemyAI : MonoBehaviour {
 	}
 	
 	void Patrol(){
+		// A guard with no waypoints has no round to walk: it stands idle where the chase ended.
+		if(patrolWayPoints.Length == 0){
+			isPatrolling = false;
+			ani.CrossFade("idle");
+			nav.enabled = false;
+			reg.isKinematic = true;
+			return;
+		}
+
 		if(!nav.enabled)
 		{
 			nav.enabled = true;
@@ -309,6 +318,7 @@ public class EnemyAI : MonoBehaviour {
 	}
 	
 	void InitAgent(){
+		if(patrolWayPoints.Length == 0) return;
 		nav.speed = patrolSpeed;
 		SetNextTarget();
 		WalkOrRun(false);

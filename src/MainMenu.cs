@@ -245,10 +245,10 @@ public class MainMenu : MonoBehaviour, IGSSStore {
 								PlayerPrefs.Save ();
 								checkLevelStatus ();
 						} else if (itemName == PELDERIXStore.ItemNameUnlockByCoins.SingleLevel) {
-								// A single-level purchase unlocks currentLevel, which
-								// setLevelAsCurrent set to unlockedLevel + 1 before asking.
-								GameConstants.unlockedLevel = GameConstants.currentLevel;
-								PlayerPrefs.SetInt ("unlockedLevel_ep", GameConstants.currentLevel);
+								// A single-level purchase unlocks unlockedLevel + 1, the one level
+								// setLevelAsCurrent offers for coins.
+								GameConstants.unlockedLevel = GameConstants.unlockedLevel + 1;
+								PlayerPrefs.SetInt ("unlockedLevel_ep", GameConstants.unlockedLevel);
 								PlayerPrefs.Save ();
 								checkLevelStatus ();
 						} else if (itemName == PELDERIXStore.ItemNameUnlockByCoins.Ninjas) {
@@ -435,8 +435,7 @@ public class MainMenu : MonoBehaviour, IGSSStore {
 						lvlIndexImage.sprite = lvelIndexImgSprites [GameConstants.currentLevel];
 						Levels.transform.GetChild (GameConstants.currentLevel).GetChild (GameConstants.CONST_2).gameObject.SetActive (true);
 				} else if (selectedLvl == GameConstants.unlockedLevel + 1) {
-						GameConstants.currentLevel = selectedLvl;
-						showConfirmationDialog (PELDERIXStore.ItemNameUnlockByCoins.SingleLevel, GameConstants.currentLevel);
+						showConfirmationDialog (PELDERIXStore.ItemNameUnlockByCoins.SingleLevel, selectedLvl);
 				}
 		}
 

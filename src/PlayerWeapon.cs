@@ -48,10 +48,10 @@ public class PlayerWeapon : MonoBehaviour {
 			return;
 			}
 
-		// Counted before AttackEffect looks at the tag, so every arrow hit that gets past the
-		// check adds to the count Ring reads, whatever the target.
-		GameConstants.EnemyDiedByArrowCounter++;
 			AttackEffect(pTransform,1000,false,true);
+		// Only a hit that kills an enemy adds to the count Ring reads.
+		if ((pTransform.tag == "Enemy")&&(pTransform.gameObject.GetComponent<EnemyAI>().isDied))
+			GameConstants.EnemyDiedByArrowCounter++;
 			break;
 			
 		case Weapon.Surriken:
@@ -62,8 +62,9 @@ public class PlayerWeapon : MonoBehaviour {
 				return;
 			}
 
-		GameConstants.EnemyDiedBySurrikenCounter++;
 				AttackEffect(pTransform,50,false,false);
+		if ((pTransform.tag == "Enemy")&&(pTransform.gameObject.GetComponent<EnemyAI>().isDied))
+			GameConstants.EnemyDiedBySurrikenCounter++;
 				break;
 			
 			case Weapon.Sword:

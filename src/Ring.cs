@@ -78,7 +78,7 @@ public class Ring : MonoBehaviour
 					totalEnemies = GameObject.FindGameObjectsWithTag("Enemy").Length;
 				}
 			
-				if (totalEnemies-GameConstants.EnemyDiedCounter >=  2-GameConstants.EnemyDiedBySurrikenCounter)
+				if (totalEnemies-GameConstants.EnemyDiedCounter >=  1-GameConstants.EnemyDiedBySurrikenCounter)
 				{
 					GameConstants.currentGameState = GameConstants.GameState.LevelObjective;
 				}

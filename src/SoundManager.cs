@@ -187,7 +187,7 @@ public class SoundManager : MonoBehaviour
 
 
 			case 16:// letterTypingSound
-			StartCoroutine(PlaySoundWithDelay(letterTypingSound,0f,false,1f,1));
+			StartCoroutine(PlaySoundWithDelay(SoundAudioSource,letterTypingSound,0f,false,1f,1));
 			// Cleared at once so rapid typing ticks are not dropped. Each tick restarts the clip
 			// on the shared source.
 			isSoundPlayed = false;

@@ -16,6 +16,12 @@ public class exampleScript : MonoBehaviour, IGSSInAppPurchases {
 		GooglePlayCenterWrapper.onSignInFailedEvent += signinFail;					
 	}
 
+	void OnDestroy () {
+		ConsoliAds.onRewardedVideoAdCompletedEvent -= onRewardedVideoAdCompleted;
+		GooglePlayCenterWrapper.onSignInSucceededEvent -= signinSuccess;
+		GooglePlayCenterWrapper.onSignInFailedEvent -= signinFail;
+	}
+
 	// Update is called once per frame
 	void Update () {
 	}

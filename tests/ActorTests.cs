@@ -27,6 +27,9 @@ public class ActorTests : LevelPlay
 		Assert.Equal(90, Hero.currentHealth);
 		Run("place " + L("Ninja") + " 18 0 37.5", "wait 0.1", "place " + L("Ninja") + " 0 0 0", "wait 0.5");
 		Assert.True(Guard(2).isPatrolling && !Guard(2).isStartTracking);
+		Guard(2).patrolWayPoints = new Transform[0];
+		Run("place " + L("Ninja") + " 18 0 37.5", "wait 0.1", "place " + L("Ninja") + " 0 0 0", "wait 0.5");
+		Assert.Equal("idle", Get<Animation>(L("Guard2")).playing);
 	}
 
 	[Fact]
@@ -80,7 +83,7 @@ public class ActorTests : LevelPlay
 		Vector3 from = Get(L("Civillions/Civilian")).transform.position;
 		Run("wait 1");
 		Assert.True(Get(L("Civillions/Civilian")).transform.position.x < from.x);
-		Run(Touch("Ninja", "Civillions/Civilian"), "wait 0.05");
+		Run("place " + L("Civillions/Path") + " 0 0 10", Touch("Ninja", "Civillions/Civilian"), "wait 0.05");
 		Assert.Equal("terrified", Get<Animation>(L("Civillions/Civilian")).playing);
 		Assert.Equal("terrifiedVO1", Get<SoundManager>("SoundManager").VoiceOverAudioSource.clip.name);
 
@@ -90,21 +93,26 @@ public class ActorTests : LevelPlay
 		Assert.True(GameConstants.isShieldVisible && Active(L("Ninja/Shield")));
 		Run("wait 2");
 		Assert.Null(GameObject.Find("Priest"));
+		Assert.True(Get(L("Civillions/Civilian")).transform.position.z > -4.5f);
 	}
 
 	[Fact]
 	public void ThePrisonerLeavesWhenItsDoorOpensAndAWeaponKillsACivilianOnce()
 	{
 		PlayLevel(4);
-		Run(Touch("Ninja", "Civillions/Door"), "wait 0.1");
+		Run("place " + L("Civillions") + " 0 0 -10", Touch("Ninja", "Civillions/Door"), "wait 0.1");
 		Assert.Equal("run", Get<Animation>(L("Civillions/Prisoner")).playing);
 		Run("wait 3.5");
 		Assert.Null(GameObject.Find("Prisoner"));
 
-		Run("spawn Arrow -4 0 -5", "touch " + L("Civillions/Civilian") + " Arrow(Clone)", "tap " + L("Civillions/Civilian") + " showDiedCivilion");
+		Run(Touch("Ninja", "Civillions/Civilian"), "spawn Arrow -4 0 -5", "touch " + L("Civillions/Civilian") + " Arrow(Clone)", "tap " + L("Civillions/Civilian") + " showDiedCivilion");
 		Assert.True(Get<CivillionAI>(L("Civillions/Civilian")).isDied);
 		Assert.Equal(1, GameConstants.CivillionDiedCounter);
 		Assert.Null(GameObject.Find("Arrow(Clone)"));
+		Assert.Equal(0, GameConstants.EnemyDiedByArrowCounter);
+		Run("wait 20.1");
+		Assert.StartsWith("death0", Get<Animation>(L("Civillions/Civilian")).playing);
+		Assert.True(Get<Rigidbody>(L("Civillions/Civilian")).isKinematic);
 	}
 
 	[Fact]
@@ -137,6 +145,11 @@ public class ActorTests : LevelPlay
 
 		PlayLevel(3);
 		GameConstants.EnemyDiedCounter = 4;
+		Run(Touch("Ninja", "Ring"));
+		Assert.Equal(GameConstants.GameState.LevelObjective, State);
+
+		PlayLevel(2);
+		GameConstants.EnemyDiedCounter = 2;
 		Run(Touch("Ninja", "Ring"));
 		Assert.Equal(GameConstants.GameState.LevelObjective, State);
 	}
@@ -198,6 +211,8 @@ public class ActorTests : LevelPlay
 		GameConstants.boostFactore = 25;
 		Run("tap HUD SkikCutScene", "spawn Surriken", "touch " + L("Guard1") + " Surriken(Clone)");
 		Assert.Equal(38, Guard(1).currentHealth);
+		Assert.Equal(0, GameConstants.EnemyDiedBySurrikenCounter);
+		Run("spawn Surriken", "touch " + L("Guard1") + " Surriken(Clone)");
 		Assert.Equal(1, GameConstants.EnemyDiedBySurrikenCounter);
 		Run("spawn Arrow", "touch " + L("Guard2") + " Arrow(Clone)");
 		Assert.Equal(100, Guard(2).currentHealth);

@@ -67,10 +67,10 @@ public class MenuTests : Play
 		Assert.Null(GameObject.Find("PELDERIXConfirmationDialog(Clone)"));
 		Run("tap MainMenu setLevelAsCurrent 3");
 		Assert.NotNull(GameObject.Find("PELDERIXConfirmationDialog(Clone)"));
-		Run("tap MainMenu LevelSelected");
-		Assert.Equal("MainMenu", Engine.sceneName);
+		Run("tap PELDERIXConfirmationDialog(Clone) HideDialog", "tap MainMenu setLevelAsCurrent 2");
+		Assert.True(Active(levels + "Level2/Highlight") && !Active(levels + "Level1/Highlight"));
 
-		Run("tap PELDERIXConfirmationDialog(Clone) HideDialog", "tap MainMenu setLevelAsCurrent 1", "tap MainMenu UnlockAllNinjasOrLevels",
+		Run("tap MainMenu UnlockAllNinjasOrLevels",
 			"tap PELDERIXConfirmationDialog(Clone) showConfirmationDialog", "tap MainMenu LevelSelected");
 		Assert.Equal(9, GameConstants.currentLevel);
 		Assert.Equal("Mec_CharSys_01", GameConstants.currentScene);

@@ -251,6 +251,7 @@ namespace UnityEngine
 			{
 				MonoBehaviour mb = comp as MonoBehaviour;
 				if (mb != null && mb.enabled && mb.awoken && comp.gameObject.activeInHierarchy) Call(mb, "OnDisable");
+				if (mb != null && mb.awoken) Call(mb, "OnDestroy");
 				coroutines.RemoveAll(r => r.owner == comp);
 				comp.gameObject.components.Remove(comp);
 				comp.destroyed = true;
@@ -265,7 +266,7 @@ namespace UnityEngine
 		static void MarkDestroyed(GameObject go)
 		{
 			go.destroyed = true;
-			foreach (Component c in go.components) { c.destroyed = true; coroutines.RemoveAll(r => r.owner == c); }
+			foreach (Component c in go.components) { if (c is MonoBehaviour && ((MonoBehaviour)c).awoken) Call(c, "OnDestroy"); c.destroyed = true; coroutines.RemoveAll(r => r.owner == c); }
 			foreach (Transform t in go.transform.children) MarkDestroyed(t.gameObject);
 		}
 
