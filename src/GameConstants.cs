@@ -34,8 +34,8 @@ public class GameConstants : MonoBehaviour {
 	public static int currentVehicle = 0;
 	public const int Total_Levels_In_Game = 9;
 	// Child indices on a level button: its lock and its highlight.
-	public const int CONST_1 = 1;
-	public const int CONST_2 = 2;
+	public const int Level_Lock_Child_Index = 1;
+	public const int Level_Highlight_Child_Index = 2;
     
     public static string[] dungeonTxts = new string[3] {
         "The best way to survive is to kill them all.",

@@ -320,15 +320,15 @@ public class MainMenu : MonoBehaviour, IGSSStore {
 				GameConstants.unlockedLevel = PlayerPrefs.GetInt ("unlockedLevel_ep", GameConstants.unlockedLevel);
 				GameConstants.currentLevel = GameConstants.unlockedLevel;
 				for (int i=0; i<=GameConstants.unlockedLevel; i++) {
-						Levels.transform.GetChild (i).GetChild (GameConstants.CONST_2).gameObject.SetActive (false);
-						Levels.transform.GetChild (i).GetChild (GameConstants.CONST_1).gameObject.SetActive (false);
+						Levels.transform.GetChild (i).GetChild (GameConstants.Level_Highlight_Child_Index).gameObject.SetActive (false);
+						Levels.transform.GetChild (i).GetChild (GameConstants.Level_Lock_Child_Index).gameObject.SetActive (false);
 				}
 				if (GameConstants.unlockedLevel >= 9) {
 					unlockAllLevels.SetActive (false);
 				} else {
 					unlockAllLevels.SetActive (true);
 				}
-				Levels.transform.GetChild (GameConstants.unlockedLevel).GetChild (GameConstants.CONST_2).gameObject.SetActive (true);
+				Levels.transform.GetChild (GameConstants.unlockedLevel).GetChild (GameConstants.Level_Highlight_Child_Index).gameObject.SetActive (true);
 				objTxt.text = GameConstants.objectiveTexts [GameConstants.unlockedLevel];
 				lvlIndexImage.sprite = lvelIndexImgSprites [GameConstants.unlockedLevel];
 		}
@@ -429,11 +429,11 @@ public class MainMenu : MonoBehaviour, IGSSStore {
 				mSoundManager.PlaySound (0);
 				GameConstants.unlockedLevel = PlayerPrefs.GetInt ("unlockedLevel_ep", GameConstants.unlockedLevel);
 				if (selectedLvl <= GameConstants.unlockedLevel) {
-						Levels.transform.GetChild (GameConstants.currentLevel).GetChild (GameConstants.CONST_2).gameObject.SetActive (false);
+						Levels.transform.GetChild (GameConstants.currentLevel).GetChild (GameConstants.Level_Highlight_Child_Index).gameObject.SetActive (false);
 						GameConstants.currentLevel = selectedLvl;
 						objTxt.text = GameConstants.objectiveTexts [GameConstants.currentLevel];
 						lvlIndexImage.sprite = lvelIndexImgSprites [GameConstants.currentLevel];
-						Levels.transform.GetChild (GameConstants.currentLevel).GetChild (GameConstants.CONST_2).gameObject.SetActive (true);
+						Levels.transform.GetChild (GameConstants.currentLevel).GetChild (GameConstants.Level_Highlight_Child_Index).gameObject.SetActive (true);
 				} else if (selectedLvl == GameConstants.unlockedLevel + 1) {
 						showConfirmationDialog (PELDERIXStore.ItemNameUnlockByCoins.SingleLevel, selectedLvl);
 				}
