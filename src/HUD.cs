@@ -128,10 +128,9 @@ public class HUD : MonoBehaviour ,IGSSStore
 		}
 		else if(isSurrikenSelected)
 		{
-			// Closes the buy-choice panel (index 5) and the shuriken purchase panel (index 7)
-			// before resuming.
-			transform.GetChild(1).GetChild(5).gameObject.SetActive(false);
-			transform.GetChild(1).GetChild(7).gameObject.SetActive(false);
+			// Closes the buy-choice panel and the shuriken purchase panel before resuming.
+			transform.GetChild(1).GetChild((int)GP_Menus.BuyArrowSurriken).gameObject.SetActive(false);
+			transform.GetChild(1).GetChild((int)GP_Menus.BuySurriken).gameObject.SetActive(false);
 
 			// Random.Range with ints excludes the upper bound, so this sets 4, 5 or 6, replacing
 			// the current count rather than adding to it.
@@ -140,8 +139,8 @@ public class HUD : MonoBehaviour ,IGSSStore
 		else
 		{
 			
-			transform.GetChild(1).GetChild(5).gameObject.SetActive(false);
-			transform.GetChild(1).GetChild(6).gameObject.SetActive(false);
+			transform.GetChild(1).GetChild((int)GP_Menus.BuyArrowSurriken).gameObject.SetActive(false);
+			transform.GetChild(1).GetChild((int)GP_Menus.BuyArrow).gameObject.SetActive(false);
 			
 			// Same rule as shurikens: replaces the arrow count with 4 to 6.
 			mPlayerConroller.maxArrowContains = UnityEngine.Random.Range(4,7);
@@ -232,17 +231,17 @@ public class HUD : MonoBehaviour ,IGSSStore
 		
 		// The panel-active check and the flag together make LevelFailed fire once per failure,
 		// even though the state stays LevelFailed across frames.
-		if(GameConstants.currentGameState == GameConstants.GameState.LevelFailed && !(transform.GetChild(1).GetChild(1).gameObject.activeSelf) && !isLevelFailed)
+		if(GameConstants.currentGameState == GameConstants.GameState.LevelFailed && !(transform.GetChild(1).GetChild((int)GP_Menus.LevelFaided).gameObject.activeSelf) && !isLevelFailed)
 		{
 			isLevelFailed = true;
 			LevelFailed();
 		}
-		else if(GameConstants.currentGameState == GameConstants.GameState.LevelCompleted && !(transform.GetChild(1).GetChild(0).gameObject.activeSelf) && !isLevelCompleted)
+		else if(GameConstants.currentGameState == GameConstants.GameState.LevelCompleted && !(transform.GetChild(1).GetChild((int)GP_Menus.LevelCompleted).gameObject.activeSelf) && !isLevelCompleted)
 		{
 			isLevelCompleted = true;
 			LevelComplete();
 		}
-		else if(GameConstants.currentGameState == GameConstants.GameState.LevelObjective && !(transform.GetChild(1).GetChild(3).gameObject.activeSelf))
+		else if(GameConstants.currentGameState == GameConstants.GameState.LevelObjective && !(transform.GetChild(1).GetChild((int)GP_Menus.LevelObjective).gameObject.activeSelf))
 		{
 			LevelObjective();
 		}
@@ -580,7 +579,7 @@ public class HUD : MonoBehaviour ,IGSSStore
 	
 	private void ShowRateUs()
 	{
-		transform.GetChild(1).GetChild(4).gameObject.SetActive(true);
+		transform.GetChild(1).GetChild((int)GP_Menus.RateUs).gameObject.SetActive(true);
 	}
 	
 	public void HideRateUs()
@@ -588,7 +587,7 @@ public class HUD : MonoBehaviour ,IGSSStore
 		
 		mSoundManager.PlaySound(0);
 		
-		transform.GetChild(1).GetChild(4).gameObject.SetActive(false);
+		transform.GetChild(1).GetChild((int)GP_Menus.RateUs).gameObject.SetActive(false);
 	}
 	
 	public void RateUs()
@@ -642,7 +641,7 @@ public class HUD : MonoBehaviour ,IGSSStore
 					// AcceptChallenge.
 					if(GameConstants.currentLevel == 1 || GameConstants.currentLevel == 4 || GameConstants.currentLevel == 7)
 					{
-						transform.GetChild(1).GetChild(8).gameObject.SetActive(true);
+						transform.GetChild(1).GetChild((int)GP_Menus.Challenge).gameObject.SetActive(true);
 					}
 				}
 				
@@ -681,9 +680,9 @@ public class HUD : MonoBehaviour ,IGSSStore
 	private void HideAllDialogs()
 	{
 		
-		// Clears panels 0 to 7 only; the challenge panel (8) is closed through RejectChallenge or
-		// scene change.
-		for(int i = 0; i <= 7; i ++)
+		// Clears panels LevelCompleted to BuySurriken only; the challenge panel is closed through
+		// RejectChallenge or scene change.
+		for(int i = 0; i <= (int)GP_Menus.BuySurriken; i ++)
 		{
 			transform.GetChild(1).GetChild(i).gameObject.SetActive(false);
 		}
@@ -1100,7 +1099,7 @@ public class HUD : MonoBehaviour ,IGSSStore
 		
 		mSoundManager.PlaySound(0);
 		
-		transform.GetChild(1).GetChild(8).gameObject.SetActive(false);
+		transform.GetChild(1).GetChild((int)GP_Menus.Challenge).gameObject.SetActive(false);
 		
 	}
 	
