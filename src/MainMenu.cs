@@ -599,21 +599,22 @@ public class MainMenu : MonoBehaviour, IGSSStore {
 		public void BuySwordFromStore (int pCurrentSword)
 		{
 				swordToBuy = pCurrentSword;
-				// 18 is the code BuyExtraWeaponFromStore maps to a sword. 15, 16 and 17 map to
-				// claw, hood and bandage, and any other value does nothing.
-				BuyExtraWeaponFromStore (18);
+				// BuyExtraWeaponFromStore takes the store item's number: Sword (18) here, and Claw
+				// (15), UpMask (16) or DownMask (17) from the claw and mask buttons; any other value
+				// does nothing.
+				BuyExtraWeaponFromStore ((int)PELDERIXStore.ItemNameUnlockByCoins.Sword);
 		}
 
 		public void BuyExtraWeaponFromStore (int pCurrentWeapon)
 		{
 				mSoundManager.PlaySound (0);
-				if (pCurrentWeapon == 18) {
+				if (pCurrentWeapon == (int)PELDERIXStore.ItemNameUnlockByCoins.Sword) {
 						showConfirmationDialog (PELDERIXStore.ItemNameUnlockByCoins.Sword, swordToBuy);
-				} else if (pCurrentWeapon == 16) {
+				} else if (pCurrentWeapon == (int)PELDERIXStore.ItemNameUnlockByCoins.UpMask) {
 						showConfirmationDialog (PELDERIXStore.ItemNameUnlockByCoins.UpMask,-1);
-				} else if (pCurrentWeapon == 17) {
+				} else if (pCurrentWeapon == (int)PELDERIXStore.ItemNameUnlockByCoins.DownMask) {
 						showConfirmationDialog (PELDERIXStore.ItemNameUnlockByCoins.DownMask,-1);
-				} else if (pCurrentWeapon == 15) {
+				} else if (pCurrentWeapon == (int)PELDERIXStore.ItemNameUnlockByCoins.Claw) {
 						showConfirmationDialog (PELDERIXStore.ItemNameUnlockByCoins.Claw, -1);
 				}
 		}
