@@ -475,9 +475,9 @@ public class HUD : MonoBehaviour ,IGSSStore
 		else
 		{
 			
-			// The next-level button is disabled from level 8 on (8 + 1 >= 9); below that, the
-			// unlocked level is only raised, never lowered.
-			if((GameConstants.currentLevel + 1) >= 9)
+			// The next-level button is disabled from level 8 on (8 + 1 >= Total_Levels_In_Game, 9);
+			// below that, the unlocked level is only raised, never lowered.
+			if((GameConstants.currentLevel + 1) >= GameConstants.Total_Levels_In_Game)
 			{
 				nextLevelBtn.interactable = false;
 			}
