@@ -354,7 +354,7 @@ public class HUD : MonoBehaviour ,IGSSStore
 			
 		}
 		
-		SceneManager.LoadSceneAsync("Loading");
+		SceneManager.LoadSceneAsync(GameConstants.LOADING_SCREEN);
 		
 		ConsoliPELDERIXUtills.logScreen("Restart:E1:Lvl:" + GameConstants.currentLevel);
 		
@@ -394,7 +394,7 @@ public class HUD : MonoBehaviour ,IGSSStore
 		
 		GameConstants.currentLevel ++;
 		
-		SceneManager.LoadSceneAsync("Loading");
+		SceneManager.LoadSceneAsync(GameConstants.LOADING_SCREEN);
 		ConsoliPELDERIXUtills.logScreen("NextLevel:E1:Lvl:" + GameConstants.currentLevel);
 		
 	}
@@ -403,16 +403,16 @@ public class HUD : MonoBehaviour ,IGSSStore
 	{
 		
 		GameConstants.isLevelSelection = true;
-		GameConstants.currentScene = "MainMenu";
-		SceneManager.LoadSceneAsync("Loading");
+		GameConstants.currentScene = GameConstants.MAIN_SCREEN;
+		SceneManager.LoadSceneAsync(GameConstants.LOADING_SCREEN);
 		ConsoliPELDERIXUtills.logScreen("BackToLevelSelection");
 		
 	}
 	
 	public void Home()
 	{
-		GameConstants.currentScene = "MainMenu";
-		SceneManager.LoadSceneAsync("Loading");
+		GameConstants.currentScene = GameConstants.MAIN_SCREEN;
+		SceneManager.LoadSceneAsync(GameConstants.LOADING_SCREEN);
 		
 		ConsoliPELDERIXUtills.logScreen("BackToHome");
 		
@@ -1090,7 +1090,7 @@ public class HUD : MonoBehaviour ,IGSSStore
 		
 		GameConstants.currentLevel = 0;
 		
-		SceneManager.LoadSceneAsync("Loading");
+		SceneManager.LoadSceneAsync(GameConstants.LOADING_SCREEN);
 		
 	}
 	

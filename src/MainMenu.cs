@@ -346,10 +346,10 @@ public class MainMenu : MonoBehaviour, IGSSStore {
 								GameConstants.isDungeonModeActivated = false;
 								GameConstants.currentDungeonLevel = 0;
 								GameConstants.isGamePlayVisited = true;
-								GameConstants.currentScene = "Mec_CharSys_01";
+								GameConstants.currentScene = GameConstants.GAMEPLAY_SCREEN;
 								// Goes through the Loading scene, which loads currentScene
 								// asynchronously.
-								SceneManager.LoadScene ("Loading");
+								SceneManager.LoadScene (GameConstants.LOADING_SCREEN);
 								ConsoliPELDERIXUtills.logScreen ("E1:Lvl:" + GameConstants.currentLevel);
 						}
 				} else {
@@ -386,14 +386,14 @@ public class MainMenu : MonoBehaviour, IGSSStore {
 		{
 				ConsoliPELDERIXUtills.logScreen ("RateUS Selected");
 				mSoundManager.PlaySound (0);
-				Application.OpenURL ("market://details?id=com.example.survival.fight.ninja.warrior.hero");
+				Application.OpenURL ("market://details?id=" + GameConstants.Game_Package_Name);
 		}
 
 		public void PrivacyPolicy ()
 		{
 				ConsoliPELDERIXUtills.logScreen ("PrivacyPolicy Selected");
 				mSoundManager.PlaySound (0);
-				Application.OpenURL ("http://studio.example/privacy-policy/");
+				Application.OpenURL (GameConstants.Game_PrivacyPolicy_URL);
 		}
 		
 		public void MoreGames ()
