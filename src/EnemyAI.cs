@@ -427,7 +427,7 @@ public class EnemyAI : MonoBehaviour {
 		}
 	}
 
-	void showDeathAnimation(bool pIsLegHit)
+	void showDeathAnimation(bool pIsDefend)
 	{
 		// Picks one of five death animations, "death01" to "death05".
 		ani.CrossFade("death0" + (Random.Range(0,1000)%5 + 1));			

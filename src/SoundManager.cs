@@ -56,7 +56,7 @@ public class SoundManager : MonoBehaviour
 
 	private bool isMultipleVoiceOverPlaying;
 
-	private bool isSoundPlayed;
+	private bool isSoundPlaying;
 
 	void Start ()
 	{
@@ -108,9 +108,9 @@ public class SoundManager : MonoBehaviour
 		// Only one effect at a time. Calls made while one is pending, including its start delay,
 		// are dropped rather than queued. The flag clears after the delay plus the clip length; a
 		// kick holds it for 0.25 s plus the clip.
-		if (isSoundPlayed) return;
+		if (isSoundPlaying) return;
 
-		isSoundPlayed = true;
+		isSoundPlaying = true;
 
 		mSoundPreviousID = mSoundCurrentID;
 		mSoundCurrentID = pSoundID;
@@ -169,7 +169,7 @@ public class SoundManager : MonoBehaviour
 
 			case 12:// random gotHIt sound
 			// Random.Range with ints excludes the maximum, so this picks 0..9999 modulo the array
-			// length. An empty array makes the modulo throw, which leaves isSoundPlayed set.
+			// length. An empty array makes the modulo throw, which leaves isSoundPlaying set.
 			StartCoroutine(PlaySoundWithDelay(gotHitSounds[Random.Range(0,10000)%gotHitSounds.Length],0f,false,1f,1));
 			break;
 
@@ -190,11 +190,11 @@ public class SoundManager : MonoBehaviour
 			StartCoroutine(PlaySoundWithDelay(SoundAudioSource,letterTypingSound,0f,false,1f,1));
 			// Cleared at once so rapid typing ticks are not dropped. Each tick restarts the clip
 			// on the shared source.
-			isSoundPlayed = false;
+			isSoundPlaying = false;
 			break;
 			default:
 			// Unknown IDs must release the gate, or no effect could ever play again.
-			isSoundPlayed = false;
+			isSoundPlaying = false;
 			break;
 		}
 		}
@@ -269,7 +269,7 @@ public class SoundManager : MonoBehaviour
 
 		// Uses the clip's own length, which ignores pitch, and only then reopens the gate.
 		yield return new WaitForSeconds(pSound.length);
-		isSoundPlayed = false;
+		isSoundPlaying = false;
 	}
 
 	
