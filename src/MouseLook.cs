@@ -10,7 +10,7 @@ public class MouseLook : MonoBehaviour
 		MouseY
 	}
 
-	public MouseLook.RotationAxes axes;
+	public RotationAxes axes;
 	public float sensitivityX = 15f;
 	public float sensitivityY = 15f;
 	public float minimumX = -360f;
@@ -21,28 +21,28 @@ public class MouseLook : MonoBehaviour
 
 	private void Update()
 	{
-		if (axes == MouseLook.RotationAxes.MouseXAndY)
+		if (axes == RotationAxes.MouseXAndY)
 		{
-			float y = base.transform.localEulerAngles.y + Input.GetAxis("Mouse X") * sensitivityX;
-			this.rotationY += Input.GetAxis("Mouse Y") * sensitivityY;
-			this.rotationY = Mathf.Clamp(this.rotationY, minimumY, maximumY);
-			base.transform.localEulerAngles = new Vector3(-rotationY, y, 0f);
+			float y = transform.localEulerAngles.y + Input.GetAxis("Mouse X") * sensitivityX;
+			rotationY += Input.GetAxis("Mouse Y") * sensitivityY;
+			rotationY = Mathf.Clamp(rotationY, minimumY, maximumY);
+			transform.localEulerAngles = new Vector3(-rotationY, y, 0f);
 		}
-		else if (axes == MouseLook.RotationAxes.MouseX)
+		else if (axes == RotationAxes.MouseX)
 		{
-			base.transform.Rotate(0f, Input.GetAxis("Mouse X") * sensitivityX, 0f);
+			transform.Rotate(0f, Input.GetAxis("Mouse X") * sensitivityX, 0f);
 		}
 		else
 		{
 			rotationY += Input.GetAxis("Mouse Y") * sensitivityY;
 			rotationY = Mathf.Clamp(rotationY, minimumY, maximumY);
-			base.transform.localEulerAngles = new Vector3(-rotationY, base.transform.localEulerAngles.y, 0f);
+			transform.localEulerAngles = new Vector3(-rotationY, transform.localEulerAngles.y, 0f);
 		}
 	}
 
 	private void Start()
 	{
-		if ((bool)GetComponent<Rigidbody>())
+		if (GetComponent<Rigidbody>())
 		{
 			GetComponent<Rigidbody>().freezeRotation = true;
 		}
