@@ -1,4 +1,4 @@
-// Jobs 20-27: what a level holds (guards, waves, civilians, door, rings, weapons, player, effects).
+// What a level holds (guards, waves, civilians, door, rings, weapons, player, effects).
 using UnityEngine;
 using Xunit;
 

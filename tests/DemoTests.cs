@@ -1,4 +1,4 @@
-// Jobs 29-31: the objective-indicator demo, scene switching by index, the plug-in example.
+// The objective-indicator demo, scene switching by index, the plug-in example.
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Jobs 11-19: the gameplay scene's spawn and HUD, from the README start going on to the level.
+// The gameplay scene's spawn and HUD, from the README start going on to the level.
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;

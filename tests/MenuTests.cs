@@ -1,4 +1,4 @@
-// Jobs 1-10 and 28: start-up, the main menu, its coin store, loading, sound.
+// Start-up, the main menu, its coin store, loading, sound.
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;

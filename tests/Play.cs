@@ -31,8 +31,8 @@ public abstract class Play : IDisposable
 
 	static object Copy(object v) { return v is Array ? ((Array)v).Clone() : v; }
 
-	/// <summary>The README's start, going on to the given scene, run until that scene has started.</summary>
-	/// <summary>PlayerPrefs saved by an earlier run, as "key=value" lines, are read back.</summary>
+	/// <summary>The README's start, going on to the given scene, run until that scene has started;
+	/// PlayerPrefs saved by an earlier run, as "key=value" lines, are read back.</summary>
 	protected void Start(string scene = null, params string[] savedPrefs)
 	{
 		string prefs = Path.Combine(Path.GetTempPath(), "ninja-test-prefs.txt");
